@@ -35,12 +35,6 @@ public class voidButton : MonoBehaviour,IPointerClickHandler
           VideoCount = PlayerPrefs.GetInt(HelpPlane.level + "VideoCount");
           VideoCount += 1;
           PlayerPrefs.SetInt(HelpPlane.level + "VideoCount", VideoCount);
-
-          // step is assigned only after an unlock, so videoCountMax reads it once the level has a
-          // saved count.
-          step = Layoutparent.transform.GetChild(HelpPlane.level - 1).transform.GetChild(1).gameObject;
-          
-          
       };
       
       
@@ -84,6 +78,7 @@ public class voidButton : MonoBehaviour,IPointerClickHandler
    {
       if (PlayerPrefs.HasKey(HelpPlane.level + "VideoCount"))
       {
+         step = Layoutparent.transform.GetChild(HelpPlane.level - 1).transform.GetChild(1).gameObject;
          if (PlayerPrefs.GetInt(HelpPlane.level + "VideoCount")>=step.transform.childCount)
          {
             maximum.SetActive(false);
