@@ -30,6 +30,8 @@ namespace UnityEngine
             Application.platform = RuntimePlatform.LinuxEditor;
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             Input.held.Clear();
+            GUILayout.pressed = null;
+            GUILayout.shown = "";
             Resources.loaded.Clear();
             SynchronizationContext.SetSynchronizationContext(new MainThread());
         }

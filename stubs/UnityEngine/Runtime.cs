@@ -114,7 +114,7 @@ namespace UnityEngine
     public static class GUILayout
     {
         static readonly List<string> drawn = new List<string>();
-        static string pressed, shown = "";
+        internal static string pressed, shown = "";
 
         public static void BeginArea(Rect screenRect) { }
         public static void EndArea() { }
