@@ -11,7 +11,7 @@ namespace UnityEngine
 {
     public enum RuntimePlatform { IPhonePlayer = 8, Android = 11, LinuxEditor = 16 }
 
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {
