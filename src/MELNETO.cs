@@ -82,9 +82,9 @@ public class MELNETO : MonoBehaviour
         {
             // "i" for iPhone and "a" for every other platform, the editor included.
             string type = Application.platform == RuntimePlatform.IPhonePlayer ? "i" : "a";
-            HttpClient httpClient = new HttpClient();
+            using HttpClient httpClient = new HttpClient();
             string url = "http://config.example/capi/config?gameid=" + buildSetting.m_GameId + "&type=" + type;
-            HttpResponseMessage response = await httpClient.GetAsync(url);
+            using HttpResponseMessage response = await httpClient.GetAsync(url);
             string content = await response.Content.ReadAsStringAsync();
             mjJsonData = JsonMapper.ToObject(content);
             // Only errno 100 unwraps "info". Any other reply keeps the whole response object, so

@@ -84,8 +84,8 @@ public class voidButton : MonoBehaviour,IPointerClickHandler
             maximum.SetActive(false);
             gameObject.SetActive(false);
             voidUnlock.SetActive(true);
-            // Child index is count minus one: a count of 3 shows the third step.
-            step.transform.GetChild(PlayerPrefs.GetInt(HelpPlane.level + "VideoCount")-1).gameObject.SetActive(true);
+            // Clicks within the same second can count past the steps: the last step shows.
+            step.transform.GetChild(step.transform.childCount-1).gameObject.SetActive(true);
          }
          else
          {

@@ -33,6 +33,13 @@ public class GameJobsTests : GameTest
         Assert.False(Obj("voidButton").activeSelf);
         Assert.False(Obj("maximum").activeSelf);
         Assert.True(Obj("voidUnlock").activeSelf);
+        // Two clicks within one second on the last step count past it: the last step still shows.
+        Launch();
+        Do("fsm Stage Stage Array Local 2", "show HelpPlane");
+        Subscribe();
+        Do("click voidButton", "click voidButton", "wait 1.1", "click voidButton", "click voidButton", "wait 1.1");
+        Assert.True(Obj("Step2.3").activeSelf);
+        Assert.DoesNotContain("error: ", Output);
     }
 
     [Fact]
