@@ -10,7 +10,7 @@ public class NextImage : MonoBehaviour
     bool ShowEvaluate;
     public PlayMakerFSM lvFSM;
     int level;
-    int i;
+    int evaluateSwitch;
     void Start()
     {
 
@@ -19,7 +19,7 @@ public class NextImage : MonoBehaviour
     {
         // Parse throws unless the stored value is an integer; the rating prompt opens only when it
         // equals 1.
-        i = int.Parse(MELNETO.instance.getJsonInfo("rrr"));
+        evaluateSwitch = int.Parse(MELNETO.instance.getJsonInfo("rrr"));
         // Seed the rating flags with 0 so every check below starts from a known state.
         if (!PlayerPrefs.HasKey("OKEvaluate"))
         {
@@ -57,7 +57,7 @@ public class NextImage : MonoBehaviour
         }
         // The first prompt needs stage value 10 or more, then sets both flags so this block never
         // runs again.
-        if (PlayerPrefs.GetInt("OKEvaluate") == 0 && PlayerPrefs.GetInt("ShowEvaluate") == 0 && i == 1 && PlayerPrefs.GetInt("firstEvaluate") == 0)
+        if (PlayerPrefs.GetInt("OKEvaluate") == 0 && PlayerPrefs.GetInt("ShowEvaluate") == 0 && evaluateSwitch == 1 && PlayerPrefs.GetInt("firstEvaluate") == 0)
         {
             if (level >= 10)
             {
@@ -68,7 +68,7 @@ public class NextImage : MonoBehaviour
         }
         // Skips the level check; the block above sets ShowEvaluate to 1, so one enable never opens
         // the panel twice.
-        if (PlayerPrefs.GetInt("OKEvaluate") == 0 && PlayerPrefs.GetInt("firstEvaluate") == 1 && PlayerPrefs.GetInt("ShowEvaluate") == 0 && i == 1)
+        if (PlayerPrefs.GetInt("OKEvaluate") == 0 && PlayerPrefs.GetInt("firstEvaluate") == 1 && PlayerPrefs.GetInt("ShowEvaluate") == 0 && evaluateSwitch == 1)
         {
             EvaluatePlane.SetActive(true);
             PlayerPrefs.SetInt("ShowEvaluate", 1);
